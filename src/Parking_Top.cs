@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Parking_Top : MonoBehaviour {
+
+    /// <summary>
+    /// The flag is static, so every top zone in the scene writes the same value.
+    /// </summary>
+    public void OnTriggerEnter(Collider ParkingArea)
+    {
+        if (ParkingArea.gameObject.tag == "Player")
+        {
+            ParkingTrigger.Isouter_topCollider = true;
+        }
+    }
+    public void OnTriggerExit(Collider ParkingArea)
+    {
+        if (ParkingArea.gameObject.tag == "Player")
+        {
+            ParkingTrigger.Isouter_topCollider = false;
+        }
+    }
+}
