@@ -72,8 +72,6 @@ public class CarGameplay : MonoBehaviour {
 				if(!ispartical2)
 				{	
 					Instantiate (partical_prefab2,contact.point,Quaternion.identity);
-			        // Shares particalobject with the explosion, so killNow destroys whichever
-			        // object the field holds when its delay ends.
 			        particalobject = GameObject.Find("Fireworks(Clone)");
                     killSelf(1.0f);	
 					ispartical2 = true ;
@@ -93,8 +91,10 @@ public class CarGameplay : MonoBehaviour {
 	 
 	 public IEnumerator killNow (float timeKill)
 	 {   
+		// Kept before the wait, so each delay destroys the clone it was started for.
+		GameObject clone = particalobject;
 		yield return new WaitForSeconds(timeKill);
-		Destroy(particalobject);
+		Destroy(clone);
 		yield return new WaitForSeconds(0.5f);
 		
 	 }

@@ -76,8 +76,8 @@ public class CarSelection : MonoBehaviour {
 			newPosition=pos2;
 			carButton1.interactable = true;
 			carButton2.interactable = true;
-			int car2Level=PlayerPrefs.GetInt("Car2Level");
-			// Needs at least 10 finished levels; an unset key reads 0, so the car starts locked.
+			int car2Level=PlayerPrefs.GetInt("Car1Level");
+			// Needs at least 10 finished levels with the truck before it; an unset key reads 0, so the car starts locked.
 			if(car2Level>9)
 			{
 				// Carname is only saved for an unlocked car, so stepping onto a locked one keeps
@@ -98,7 +98,7 @@ public class CarSelection : MonoBehaviour {
 			newPosition=pos3;
 			carButton1.interactable = true;
 			carButton2.interactable = false;
-			int car3Level=PlayerPrefs.GetInt("Car3Level");
+			int car3Level=PlayerPrefs.GetInt("Car2Level");
 			if(car3Level>9)
 			{
 				PlayerPrefs.SetString ("Carname","car3");		

@@ -17,5 +17,6 @@ public class ChangeTexture : MonoBehaviour {
     	// At Time.time 1.0 with interval 0.33 this gives 3, which three names wrap to 0.
     	int index = Mathf.FloorToInt(Time.time / changeInterval);
     	index = index % spriteName.Length;
+    	renderer.material.mainTexture = (Resources.Load(spriteName[index], typeof(Texture)) as Texture);
 	}
 }

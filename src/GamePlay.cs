@@ -88,7 +88,15 @@ public class GamePlay : MonoBehaviour
 	
 	void Update ()
 	{
-
+		// The load the truck still carries: objContainer's objects above the last Height_Limit.
+		totalContainer = 0;
+		for(int i=0; i<objContainer.transform.childCount; i++)
+		{
+			if(objContainer.transform.GetChild(i).position.y > heightLimit)
+			{
+				totalContainer++;
+			}
+		}
 	}
 
 	IEnumerator Initializ ()
@@ -149,8 +157,6 @@ public class GamePlay : MonoBehaviour
 		Players [CarNumber - 1].rigidbody.isKinematic = true;
 		// carReset moves transform.parent, so this object must stay a child of the car.
 		this.transform.parent = Players[CarNumber-1].transform;
-		
-		GameStart = true ;
 		
 		if (player_name == "car1")
 		{
@@ -402,17 +408,16 @@ public class GamePlay : MonoBehaviour
 			}
 			
 			ShowInterstitial();
-		}
-		
-		// Runs on both branches. The cast binds before the multiply: 37.8 seconds left gives 37*50
-		// = 1850.
-		int totalscore =  (int)PlayerPrefs.GetInt("TotalScore") + (int)timer.timeLeft*50  ;
+			
+			// The cast binds before the multiply: 37.8 seconds left gives 37*50 = 1850.
+			int totalscore =  (int)PlayerPrefs.GetInt("TotalScore") + (int)timer.timeLeft*50  ;
 
-		PlayerPrefs.SetInt("TotalScore",totalscore) ;
-		
-		
-		Text scoreText =  GameObject.Find("score_txt").GetComponent<Text>();
-		scoreText.text = "Score : "+(int)timer.timeLeft*50;
+			PlayerPrefs.SetInt("TotalScore",totalscore) ;
+			
+			
+			Text scoreText =  GameObject.Find("score_txt").GetComponent<Text>();
+			scoreText.text = "Score : "+(int)timer.timeLeft*50;
+		}
 	}
 	
 	public void Timeup ()
@@ -438,10 +443,10 @@ public class GamePlay : MonoBehaviour
 		
 		Text scoreText =  GameObject.Find("score_txt").GetComponent<Text>();
 		// Integer divide, then multiply: 90 / 40 = 2, times 30 gives 60. With under one second
-		// left the divisor is 0 and this throws DivideByZeroException.
-		scoreText.text = "Score : "+leveltime/(int)timer.timeLeft*30;
+		// left the divisor counts as 1.
+		scoreText.text = "Score : "+leveltime/Mathf.Max(1,(int)timer.timeLeft)*30;
 		
-		int totalscore =  (int)PlayerPrefs.GetInt("TotalScore") + leveltime/(int)timer.timeLeft*30 ;
+		int totalscore =  (int)PlayerPrefs.GetInt("TotalScore") + leveltime/Mathf.Max(1,(int)timer.timeLeft)*30 ;
 		
 		PlayerPrefs.SetInt("TotalScore",totalscore) ;
 		

@@ -31,9 +31,8 @@ public class LevelSelection : MonoBehaviour {
 		if(player_name=="car1")
 			{
 				// The bound is inclusive. A saved value of 0 unlocks only the first level, and 2
-				// unlocks the first three. The saved value must stay below Levels.Length or
-				// indexing throws.
-				for(int i=0;i<=PlayerPrefs.GetInt("Car1Level");i++)
+				// unlocks the first three. Past the last level every level is open.
+				for(int i=0;i<=PlayerPrefs.GetInt("Car1Level") && i<Levels.Length;i++)
 				{
 				Levels[i].GetComponent<Button>().interactable=true;
 				}
@@ -41,7 +40,7 @@ public class LevelSelection : MonoBehaviour {
 			
 			else if(player_name=="car2")
 			{
-				for(int i=0;i<=PlayerPrefs.GetInt("Car2Level");i++)
+				for(int i=0;i<=PlayerPrefs.GetInt("Car2Level") && i<Levels.Length;i++)
 				{
 					Levels[i].GetComponent<Button>().interactable=true;
 				}
@@ -49,7 +48,7 @@ public class LevelSelection : MonoBehaviour {
 		
 			else if(player_name=="car3")
 			{
-				for(int i=0;i<=PlayerPrefs.GetInt("Car3Level");i++)
+				for(int i=0;i<=PlayerPrefs.GetInt("Car3Level") && i<Levels.Length;i++)
 				{
 					Levels[i].GetComponent<Button>().interactable=true;
 				}
@@ -57,7 +56,7 @@ public class LevelSelection : MonoBehaviour {
 		
 			else
 			{
-				for(int i=0;i<=PlayerPrefs.GetInt("LevelCompleted");i++)
+				for(int i=0;i<=PlayerPrefs.GetInt("LevelCompleted") && i<Levels.Length;i++)
 				{
 					Levels[i].GetComponent<Button>().interactable=true;
 				}
