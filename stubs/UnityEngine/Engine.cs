@@ -32,7 +32,10 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (GameObject gameObject in Host.objects)
-				if (gameObject.activeInHierarchy && gameObject.GetComponent(type) != null) return gameObject.GetComponent(type);
+			{
+				Component found = gameObject.activeInHierarchy ? gameObject.GetComponent(type) : null;
+				if (found != null) return found;
+			}
 			return null;
 		}
 	}

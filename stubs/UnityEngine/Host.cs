@@ -62,8 +62,9 @@ namespace UnityEngine
 
 		internal static void Call(Component component, string method, params object[] args)
 		{
+			if (!(component is MonoBehaviour)) return;
 			MethodInfo found = component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (!(component is MonoBehaviour) || found == null || found.GetParameters().Length != args.Length) return;
+			if (found == null || found.GetParameters().Length != args.Length) return;
 			try
 			{
 				found.Invoke(component, args);
