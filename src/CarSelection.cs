@@ -77,7 +77,8 @@ public class CarSelection : MonoBehaviour {
 			carButton1.interactable = true;
 			carButton2.interactable = true;
 			int car2Level=PlayerPrefs.GetInt("Car1Level");
-			// Needs at least 10 finished levels with the truck before it; an unset key reads 0, so the car starts locked.
+			// Needs at least 10 finished levels with the truck before it; an unset key reads 0, so the
+			// car starts locked.
 			if(car2Level>9)
 			{
 				// Carname is only saved for an unlocked car, so stepping onto a locked one keeps
