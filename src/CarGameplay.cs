@@ -51,9 +51,7 @@ public class CarGameplay : MonoBehaviour {
 			{
 				if(!ispartical)  
 				{	
-					Instantiate (partical_prefab,contact.point,Quaternion.identity);
-			        // Instantiate's result is not kept; the clone is located by name instead.
-			        particalobject = GameObject.Find("explosion_asteroid(Clone)");
+					particalobject = Instantiate (partical_prefab,contact.point,Quaternion.identity) as GameObject;
                     killSelf(2.0f);	
 					ispartical = true ;
 				}
@@ -71,8 +69,7 @@ public class CarGameplay : MonoBehaviour {
 			{
 				if(!ispartical2)
 				{	
-					Instantiate (partical_prefab2,contact.point,Quaternion.identity);
-			        particalobject = GameObject.Find("Fireworks(Clone)");
+					particalobject = Instantiate (partical_prefab2,contact.point,Quaternion.identity) as GameObject;
                     killSelf(1.0f);	
 					ispartical2 = true ;
 				}

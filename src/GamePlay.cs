@@ -516,7 +516,11 @@ public class GamePlay : MonoBehaviour
 		{
 		 	 adUnitId ="YOUR_INTERSTITIAL_AD_UNIT_ID_2";
 		}
-		// Initialize an InterstitialAd.
+		// Release the earlier ad, then initialize an InterstitialAd.
+		if(interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd(adUnitId);
 		// Register for ad events.
 		interstitial.AdLoaded += HandleInterstitialLoaded;

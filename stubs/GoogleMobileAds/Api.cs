@@ -62,5 +62,6 @@ namespace GoogleMobileAds.Api
 		public InterstitialAd(string adUnitId) : base(adUnitId) { }
 		public bool IsLoaded() { return loaded; }
 		public void Show() { Open(); }
+		public void Destroy() { loaded = false; }
 	}
 }
