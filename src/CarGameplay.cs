@@ -10,7 +10,6 @@ public class CarGameplay : MonoBehaviour {
 	private bool ispartical2;
 	private GameObject particalobject;
 	private GameObject particalobject2;
-	private GameObject zombie;
 	
 	private bool carActive;
 	// Use this for initialization
@@ -62,8 +61,7 @@ public class CarGameplay : MonoBehaviour {
 		 }
 		else if(collision.gameObject.tag == "Enemy")
 		{
-			zombie = collision.gameObject ;
-			Destroy(zombie);
+			Destroy(collision.gameObject);
 			
 			foreach(ContactPoint contact in collision.contacts)
 			{

@@ -29,7 +29,6 @@ public class GamePlay : MonoBehaviour
 	private Material skyBoxMaterial;
 
 	private Text TargetText;
-	private int[] tempObj;
 	public GameObject[] UI;
 	public GameObject[] Players;
 	public GameObject[] D_obj;
@@ -103,9 +102,7 @@ public class GamePlay : MonoBehaviour
 	{
 
 		// Only UI[6] is visible during the countdown.
-		tempObj = new int[]{6};
-
-		SetActiveItem(tempObj);
+		SetActiveItem(new int[]{6});
 
 		UI[6].gameObject.transform.GetChild(0).gameObject.GetComponent<Text>().text = "3";
 		yield return new WaitForSeconds (1);
@@ -121,9 +118,7 @@ public class GamePlay : MonoBehaviour
 		
 		ShowInterstitial ();
 
-		tempObj = new int[]{5,7};
-
-		SetActiveItem(tempObj);
+		SetActiveItem(new int[]{5,7});
 
 		// Looked up only after UI 5 and 7 are active, since GameObject.Find skips inactive
 		// objects.
@@ -141,10 +136,9 @@ public class GamePlay : MonoBehaviour
 	{   
 		player_name = PlayerPrefs.GetString ("Carname");
 		Debug.Log (player_name);
-		string nameCar = player_name  ;
 		// "car2" splits into "ca" and "2". Any further 'r' or a non-number after it makes
 		// int.Parse throw.
-		string[] tokens = nameCar.Split ('r');
+		string[] tokens = player_name.Split ('r');
 
 		CarNumber = int.Parse(tokens[1]);
 		
@@ -308,16 +302,14 @@ public class GamePlay : MonoBehaviour
 		// A time scale of 0 also stops physics and WaitForSeconds. It persists across scene loads,
 		// so every exit path sets it back to 1.
 		Time.timeScale = 0;
-		tempObj = new int[]{ 3 };
-		SetActiveItem(tempObj);
+		SetActiveItem(new int[]{ 3 });
 	}
 
 	public void Resume ()
 	{
 		Debug.Log ("Resume");
 		Time.timeScale = 1;
-		tempObj = new int[]{5,7};
-		SetActiveItem(tempObj);
+		SetActiveItem(new int[]{5,7});
 		RequestInterstitial();
 	}
 
@@ -399,18 +391,15 @@ public class GamePlay : MonoBehaviour
 			// Level20 shows UI[2] instead of the usual UI[0].
 			if(Application.loadedLevelName == "Level20")
 			{
-				tempObj = new int[]{ 2 };
-				SetActiveItem(tempObj);
+				SetActiveItem(new int[]{ 2 });
 			}else{
-				// new int[1] holds {0}, so this shows UI[0].
-				tempObj = new int[1];
-				SetActiveItem(tempObj);
+				SetActiveItem(new int[]{ 0 });
 			}
 			
 			ShowInterstitial();
 			
 			// The cast binds before the multiply: 37.8 seconds left gives 37*50 = 1850.
-			int totalscore =  (int)PlayerPrefs.GetInt("TotalScore") + (int)timer.timeLeft*50  ;
+			int totalscore =  PlayerPrefs.GetInt("TotalScore") + (int)timer.timeLeft*50  ;
 
 			PlayerPrefs.SetInt("TotalScore",totalscore) ;
 			
@@ -424,8 +413,7 @@ public class GamePlay : MonoBehaviour
 	{   ShowInterstitial();
 	    // Timeup leaves TotalScore unchanged.
 	    GameStart = false ;
-		tempObj = new int[]{ 4 };
-		SetActiveItem(tempObj);
+		SetActiveItem(new int[]{ 4 });
 		Debug.Log ("Timeup");
 		
 		Text scoreText =  GameObject.Find("score_txt").GetComponent<Text>();
@@ -435,8 +423,7 @@ public class GamePlay : MonoBehaviour
 	public void levelFailed ()
 	{   ShowInterstitial();
 		GameStart = false ;
-		tempObj = new int[]{ 1 };
-		SetActiveItem(tempObj);
+		SetActiveItem(new int[]{ 1 });
 		Debug.Log ("levelFailed");
 		Players[CarNumber-1].rigidbody.drag =   2 ;
 		
@@ -446,7 +433,7 @@ public class GamePlay : MonoBehaviour
 		// left the divisor counts as 1.
 		scoreText.text = "Score : "+leveltime/Mathf.Max(1,(int)timer.timeLeft)*30;
 		
-		int totalscore =  (int)PlayerPrefs.GetInt("TotalScore") + leveltime/Mathf.Max(1,(int)timer.timeLeft)*30 ;
+		int totalscore =  PlayerPrefs.GetInt("TotalScore") + leveltime/Mathf.Max(1,(int)timer.timeLeft)*30 ;
 		
 		PlayerPrefs.SetInt("TotalScore",totalscore) ;
 		

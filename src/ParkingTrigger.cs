@@ -51,8 +51,7 @@ public void  OnTriggerEnter (Collider ParkingArea)
 /// </summary>
 IEnumerator levelComplete (){
 	
-	 int[] tempObj = new int[]{ 5 };
-	 parking.SetActiveItem(tempObj);
+	 parking.SetActiveItem(new int[]{ 5 });
 	 yield return new WaitForSeconds (3);	
 	 parking.LeveComplete();
 	
