@@ -50,7 +50,7 @@ public class GamePlay : MonoBehaviour
 	/// <summary>
 	/// Per level; a nonzero entry turns the car 180 degrees on respawn in carReset.
 	/// </summary>
-	int[]  levelTarget = {0,0,1,0,0,0,1,0,1,0,11,12,13,14,15,16,17,18,19,20};
+	int[]  levelRespawnTurn = {0,0,1,0,0,0,1,0,1,0,11,12,13,14,15,16,17,18,19,20};
 	/// <summary>
 	/// Seconds allowed, row per car, column per level. Car 2, level 5 gives 120.
 	/// </summary>
@@ -74,11 +74,11 @@ public class GamePlay : MonoBehaviour
 		
 		// camA starts true, so this first call enables cam_[0] and leaves camA false.
 		changeCamera();
-		// loadCar must run first: it sets CarNumber, which loadGameAssets and Initializ index
+		// loadCar must run first: it sets CarNumber, which loadGameAssets and Initialize index
 		// with.
 		loadCar();
 		loadGameAssets();
-		StartCoroutine(Initializ());
+		StartCoroutine(Initialize());
 		
 		skyBoxMaterial = (Resources.Load("sky5X5", typeof(Material)) as Material);
 		RenderSettings.skybox = skyBoxMaterial;
@@ -98,7 +98,7 @@ public class GamePlay : MonoBehaviour
 		}
 	}
 
-	IEnumerator Initializ ()
+	IEnumerator Initialize ()
 	{
 
 		// Only UI[6] is visible during the countdown.
@@ -278,19 +278,19 @@ public class GamePlay : MonoBehaviour
 	{   
 	    // Ignored before GO and after the level ends.
 	    if(!GameStart){return;}
-		float temp = 0;
-		if(levelTarget[currentlevel-1]==0)
+		float turn = 0;
+		if(levelRespawnTurn[currentlevel-1]==0)
 		{
-			   temp = 0;
+			   turn = 0;
 		}
 		else
 		{
-		      temp = 180;
+		      turn = 180;
 		}
 		//Rotation
 		gameObject.transform.parent.rigidbody.velocity =  Vector3.zero;
 		gameObject.transform.parent.rigidbody.angularVelocity = Vector3.zero;
-		gameObject.transform.parent.transform.eulerAngles = new Vector3 (0,respawnObject.transform.eulerAngles.y+temp,0);
+		gameObject.transform.parent.transform.eulerAngles = new Vector3 (0,respawnObject.transform.eulerAngles.y+turn,0);
 		// Placed 2 units above the respawn point.
 		gameObject.transform.parent.transform.position = new Vector3 (respawnObject.transform.position.x, respawnObject.transform.position.y+2, respawnObject.transform.position.z);
 	}
@@ -452,8 +452,8 @@ public class GamePlay : MonoBehaviour
 		    cam_[1].GetComponent<AudioListener>().enabled = false;
 			camA=!camA ;
 			
-			Text scoreText =  GameObject.Find("CAM").GetComponent<Text>();
-		    scoreText.text = "Camera Automatic";
+			Text camText =  GameObject.Find("CAM").GetComponent<Text>();
+		    camText.text = "Camera Automatic";
 		 }
 		 else{
 		      cam_[0].GetComponent<Camera>().enabled = false;
@@ -463,8 +463,8 @@ public class GamePlay : MonoBehaviour
 		      cam_[1].GetComponent<AudioListener>().enabled = true;
 			  camA=!camA ;
 			  
-			   Text scoreText =  GameObject.Find("CAM").GetComponent<Text>();
-		    scoreText.text = "Camera Manual";
+			   Text camText =  GameObject.Find("CAM").GetComponent<Text>();
+		    camText.text = "Camera Manual";
 		 }
 		
 		

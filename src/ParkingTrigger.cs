@@ -8,7 +8,7 @@ public class ParkingTrigger : MonoBehaviour
 	public static bool Isouter_topCollider,Isouter_ButtomCollider,Isouter_LeftCollider,Isouter_RightCollider ;
 	public bool IsinnerCollider ;
 	public static GameObject PlayerCar ;
-	private GamePlay parking ;
+	private GamePlay gamePlay ;
 	public static bool parked ;
 	
     // Use this for initialization
@@ -21,23 +21,23 @@ public class ParkingTrigger : MonoBehaviour
 		Isouter_ButtomCollider = false;
 		Isouter_LeftCollider = false ;
 		Isouter_RightCollider = false ;
-		parking = (GamePlay)FindObjectOfType(typeof(GamePlay));
+		gamePlay = (GamePlay)FindObjectOfType(typeof(GamePlay));
 		parked = false ;
 	}
  
-public void  OnTriggerEnter (Collider ParkingArea)
+public void  OnTriggerEnter (Collider collider)
 {   
 	// The Player collider sits one or two levels below the car's rigidbody. Drag goes on the
 	// grandparent if one exists, otherwise on the parent.
-	if(ParkingArea.gameObject.tag == "Player")
+	if(collider.gameObject.tag == "Player")
 	{   
-		if(                       ParkingArea.gameObject.transform.parent.gameObject.transform.parent  !=null)
+		if(                       collider.gameObject.transform.parent.gameObject.transform.parent  !=null)
 		{  Debug.Log ("true1");
-			                       ParkingArea.gameObject.transform.parent.gameObject.transform.parent.gameObject.rigidbody.drag = 2f;
+			                       collider.gameObject.transform.parent.gameObject.transform.parent.gameObject.rigidbody.drag = 2f;
 		
 		}else{
 			Debug.Log ("true2");
-		      ParkingArea.gameObject.transform.parent.gameObject.rigidbody.drag = 2f;
+		      collider.gameObject.transform.parent.gameObject.rigidbody.drag = 2f;
 			}
 		    
 	        parked = true ;
@@ -51,9 +51,9 @@ public void  OnTriggerEnter (Collider ParkingArea)
 /// </summary>
 IEnumerator levelComplete (){
 	
-	 parking.SetActiveItem(new int[]{ 5 });
+	 gamePlay.SetActiveItem(new int[]{ 5 });
 	 yield return new WaitForSeconds (3);	
-	 parking.LeveComplete();
+	 gamePlay.LeveComplete();
 	
 }
 }

@@ -6,9 +6,9 @@ public class Parking_Buttom : MonoBehaviour {
     /// <summary>
     /// Only objects tagged "Player" set the flag; other colliders are ignored.
     /// </summary>
-    public void OnTriggerEnter(Collider ParkingArea)
+    public void OnTriggerEnter(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_ButtomCollider = true;
         }
@@ -16,9 +16,9 @@ public class Parking_Buttom : MonoBehaviour {
     /// <summary>
     /// Clears the bottom flag, so it means "touching now" rather than "ever touched".
     /// </summary>
-    public void OnTriggerExit(Collider ParkingArea)
+    public void OnTriggerExit(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_ButtomCollider = false;
         }

@@ -3,9 +3,9 @@ using UnityEngine.UI;
 
 public class Parking_Left : MonoBehaviour {
 
-    public void OnTriggerEnter(Collider ParkingArea)
+    public void OnTriggerEnter(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_LeftCollider = true;
         }
@@ -13,9 +13,9 @@ public class Parking_Left : MonoBehaviour {
     /// <summary>
     /// Leaving resets the shared static flag; with two player colliders, the first exit clears it.
     /// </summary>
-    public void OnTriggerExit(Collider ParkingArea)
+    public void OnTriggerExit(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_LeftCollider = false;
         }

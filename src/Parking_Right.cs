@@ -3,9 +3,9 @@ using UnityEngine.UI;
 
 public class Parking_Right : MonoBehaviour {
 
-    public void OnTriggerEnter(Collider ParkingArea)
+    public void OnTriggerEnter(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_RightCollider = true;
         }
@@ -13,9 +13,9 @@ public class Parking_Right : MonoBehaviour {
     /// <summary>
     /// Resets the right-edge flag on exit so the parking check sees current contact only.
     /// </summary>
-    public void OnTriggerExit(Collider ParkingArea)
+    public void OnTriggerExit(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_RightCollider = false;
         }

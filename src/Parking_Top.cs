@@ -6,16 +6,16 @@ public class Parking_Top : MonoBehaviour {
     /// <summary>
     /// The flag is static, so every top zone in the scene writes the same value.
     /// </summary>
-    public void OnTriggerEnter(Collider ParkingArea)
+    public void OnTriggerEnter(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_topCollider = true;
         }
     }
-    public void OnTriggerExit(Collider ParkingArea)
+    public void OnTriggerExit(Collider collider)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (collider.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_topCollider = false;
         }
